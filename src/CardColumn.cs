@@ -81,6 +81,17 @@ namespace Solitarie
             }
         }
         /// <summary>
+        /// Returns the card drawn on top, does not modify the column
+        /// </summary>
+        /// <returns>top card or null if no card exists</returns>
+        internal Card PeekTopCard()
+        {
+            if (_cards.Count > 0)
+                return _cards[TopCardIndex];
+            else
+                return null;
+        }
+        /// <summary>
         /// Despite its name this turns over the last card in the list, the one drawn on top, and
         /// only when it is face-down.
         /// </summary>

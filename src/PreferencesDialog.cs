@@ -22,7 +22,7 @@ namespace Solitarie
         /// </summary>
         private void cbEnableVegas_Checked(object sender, RoutedEventArgs e)
         {
-            cbEnableVegas.IsChecked = true;
+            cbTimedGame.IsChecked = true;
         }
         /// <summary>
         /// Clearing the timed game also clears Vegas rules, which in turn clears the timed game
@@ -34,7 +34,7 @@ namespace Solitarie
         }
         private void cbTimedGame_Checked(object sender, RoutedEventArgs e)
         {
-            cbTimedGame.IsChecked = true;
+            cbEnableVegas.IsChecked = true;
         }
         private void cbEnableVegas_Unchecked(object sender, RoutedEventArgs e)
         {
