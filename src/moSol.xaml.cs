@@ -166,10 +166,12 @@ namespace Solitarie
 
             foreach (Card c in cards)
                 to.AddCard(c);
-            CardColumn fromColumn = from as CardColumn;
-            Card turned = fromColumn != null && fromColumn.TotalCards > 0 && !fromColumn.PeekTopCard().FaceUp ? fromColumn.PeekTopCard() : null;
-            if (turned != null)
-                fromColumn.FlipBottomCardUp();
+            // A column left with a face-down top card turns it up; undo turns it down again.
+            Card turned = from is CardColumn ? ((CardColumn)from).PeekTopCard() : null;
+            if (turned != null && !turned.FaceUp)
+                ((CardColumn)from).FlipBottomCardUp();
+            else
+                turned = null;
 
             _history.Push(() =>
             {

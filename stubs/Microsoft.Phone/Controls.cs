@@ -129,11 +129,6 @@ namespace System.Windows.Controls
             element.SetValue(TopProperty, length);
         }
 
-        public static int GetZIndex(UIElement element)
-        {
-            return (int)element.GetValue(ZIndexProperty);
-        }
-
         public static void SetZIndex(UIElement element, int value)
         {
             element.SetValue(ZIndexProperty, value);

@@ -33,10 +33,7 @@ namespace System.Windows.Media
     {
         public FontFamily(string familyName)
         {
-            Source = familyName;
         }
-
-        public string Source { get; private set; }
     }
 
     public class Geometry

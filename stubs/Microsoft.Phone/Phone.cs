@@ -18,12 +18,7 @@ namespace System.Windows.Navigation
     {
         public NavigationEventArgs(object content, Uri uri)
         {
-            Content = content;
-            Uri = uri;
         }
-
-        public object Content { get; private set; }
-        public Uri Uri { get; private set; }
     }
 
     public class NavigationFailedEventArgs : EventArgs

@@ -35,40 +35,25 @@ namespace System.Windows
         public double Y { get; set; }
     }
 
+    /// <summary>
+    /// Nothing is drawn, so a rectangle and a margin keep nothing.
+    /// </summary>
     public struct Rect
     {
         public Rect(double x, double y, double width, double height)
         {
-            X = x;
-            Y = y;
-            Width = width;
-            Height = height;
         }
-
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Width { get; set; }
-        public double Height { get; set; }
     }
 
     public struct Thickness
     {
-        public Thickness(double uniformLength) : this(uniformLength, uniformLength, uniformLength, uniformLength)
+        public Thickness(double uniformLength)
         {
         }
 
         public Thickness(double left, double top, double right, double bottom)
         {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
         }
-
-        public double Left { get; set; }
-        public double Top { get; set; }
-        public double Right { get; set; }
-        public double Bottom { get; set; }
     }
 
     public class PropertyMetadata
