@@ -145,7 +145,7 @@ namespace Solitarie
             string message = "You won in " + FormatTime(GameStatus.ElapsedSeconds);
             if (GameStatus.Preferences.EnableVegasRules)
                 message += " with a bank roll of $" + GameStatus.BankRoll;
-            MessageBox.Show(message, "Solitaire", MessageBoxButton.OK);
+            MessageBox.Show(message, "Solitarie", MessageBoxButton.OK);
         }
 
         /// <summary>
