@@ -54,16 +54,12 @@ namespace System.Windows.Media.Imaging
 {
     public class BitmapSource : ImageSource
     {
-        private byte[] _data;
-
         /// <summary>
-        /// Keeps the image's bytes; there is no decoder, since nothing is drawn.
+        /// Reads the image through; nothing is drawn, so nothing decodes or keeps it.
         /// </summary>
         public void SetSource(Stream streamSource)
         {
-            MemoryStream copy = new MemoryStream();
-            streamSource.CopyTo(copy);
-            _data = copy.ToArray();
+            streamSource.CopyTo(Stream.Null);
         }
     }
 
