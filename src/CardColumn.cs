@@ -130,24 +130,24 @@ namespace Solitarie
 
             int offset = 0;
             int zIndex = 1;
+            Card previous = null;
             foreach (Card temp in _cards)
             {
                 Canvas.SetZIndex(temp, zIndex++);
                 Canvas.SetLeft(temp, 0);
                 Canvas.SetTop(temp, offset);
 
-                if (LayoutRoot.Children.Count > 0)
+                if (previous != null)
                 {
-                    if (LayoutRoot.Children.Last() is Card && ((Card)LayoutRoot.Children.Last()).FaceUp)
+                    if (previous.FaceUp)
                     {
                         Canvas.SetTop(temp, offset += 25);
-                        // This enables dragging on the newly added card c, not on the card being
-                        // positioned.
-                        c.DragEnabled = true;
+                        temp.DragEnabled = true;
                     }
                     else
                         Canvas.SetTop(temp, offset += 7);
                 }
+                previous = temp;
             }
         }
         public void AddCard(Card c)
@@ -159,12 +159,14 @@ namespace Solitarie
         }
         public Card RetrieveTopCard()
         {
-            if (TopCardIndex > 0)
+            Card top = null;
+            if (TopCardIndex >= 0)
             {
-                _cards[TopCardIndex].Clone();
+                top = _cards[TopCardIndex].Clone();
                 _cards.RemoveAt(TopCardIndex);
+                UpdateCardView();
             }
-            return null;
+            return top;
         }
         public bool IsGoodCardCandidate(Card c)
         {

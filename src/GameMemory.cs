@@ -96,12 +96,10 @@ namespace Solitarie
             {
                 using (IsolatedStorageFile MyFile = IsolatedStorageFile.GetUserStoreForApplication())
                 {
-                    IsolatedStorageFileStream Stream;
-                    Stream = new IsolatedStorageFileStream(GetSuitBmpPath(sSuit), FileMode.Open, MyFile);
-
-                    GetBmp(sSuit).SetSource(Stream);
-                    
-                    Stream.Close();
+                    using (IsolatedStorageFileStream Stream = new IsolatedStorageFileStream(GetSuitBmpPath(sSuit), FileMode.Open, MyFile))
+                    {
+                        GetBmp(sSuit).SetSource(Stream);
+                    }
                 }
 
                 return true;
@@ -113,7 +111,7 @@ namespace Solitarie
         }
 
         /// <summary>
-        /// Always returns true, even when the write fails.
+        /// Returns false when the write fails.
         /// </summary>
         public static bool SaveBmp(string sSuit, Stream stream)
         {
@@ -131,18 +129,19 @@ namespace Solitarie
                     }
                     try
                     {
-                        IsolatedStorageFileStream MyFileStream = new IsolatedStorageFileStream(sFile, FileMode.Open, MyFile);
-                        // Copies from the stream's current position; existing bytes past the new
-                        // length are kept.
-                        stream.CopyTo(MyFileStream);
-                        MyFileStream.Close();
+                        using (IsolatedStorageFileStream MyFileStream = new IsolatedStorageFileStream(sFile, FileMode.Open, MyFile))
+                        {
+                            // Copies from the stream's current position; existing bytes past the
+                            // new length are kept.
+                            stream.CopyTo(MyFileStream);
+                        }
                     }
                     catch (IsolatedStorageException)
-                    { }
+                    { return false; }
                 }
             }
             catch (Exception)
-            { }
+            { return false; }
 
             return true;
         }

@@ -53,6 +53,13 @@ namespace Solitarie
             Sol.OnBack(sender, e); // handle back action by notifying the game to not exit
         }
 
+        protected override void OnNavigatedTo(NavigationEventArgs e)
+        {
+            // Ads stopped when the page was left start again when it is shown once more.
+            somaAdViewer.StartAds();
+            base.OnNavigatedTo(e);
+        }
+
         protected override void OnNavigatedFrom(NavigationEventArgs e)
         {
             // Ads are stopped when leaving the page so the viewer does not keep requesting ads in

@@ -100,13 +100,14 @@ namespace Solitarie
             {
                 if (e.TaskResult == TaskResult.OK)
                 {
-                    imgChosenPhotoStream = e.ChosenPhoto;
-                    // Saves under the selected suit's name; if no suit was picked,
-                    // SelectedCardSuit is null and the catch below skips the save.
-                    String Name = DC.SelectedCardSuit.Name;
-                    GameMemory.SaveBmp(Name, imgChosenPhotoStream);
-                    GameMemory.LoadBmp(Name);
-
+                    using (imgChosenPhotoStream = e.ChosenPhoto)
+                    {
+                        // Saves under the selected suit's name; if no suit was picked,
+                        // SelectedCardSuit is null and the catch below skips the save.
+                        String Name = DC.SelectedCardSuit.Name;
+                        GameMemory.SaveBmp(Name, imgChosenPhotoStream);
+                        GameMemory.LoadBmp(Name);
+                    }
                 }
                 else if (e.TaskResult == TaskResult.Cancel)
                 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using Microsoft.Phone.Shell;
 using Xunit;
 
@@ -146,6 +147,12 @@ namespace Solitarie.Tests
             Assert.Equal(new[] { hidden, seven, six }, Phone.Cards(board.cardColumn1.LayoutRoot));
             Assert.Equal(0, board.finishPile1.TotalCards);
             Assert.Empty(board.dragCanvas.Children);
+            board.cardColumn1.AddCardNoContainerUpdate(new Card(CardValue.Five, CardSuit.Clubs) { FaceUp = false });
+            Assert.Equal(new double[] { 0, 7, 32, 57 }, Phone.Cards(board.cardColumn1.LayoutRoot).Select(Canvas.GetTop));
+            Assert.Equal(CardValue.Five, board.cardColumn1.RetrieveTopCard().CardValue);
+            board.cardColumn1.RetrieveCardAndDescendants(seven);
+            Assert.Equal(CardValue.Ace, board.cardColumn1.RetrieveTopCard().CardValue);
+            Assert.Empty(Phone.Cards(board.cardColumn1.LayoutRoot));
         }
 
         [Fact]

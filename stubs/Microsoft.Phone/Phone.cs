@@ -72,6 +72,10 @@ namespace Microsoft.Phone.Controls
 
         public event EventHandler<CancelEventArgs> BackKeyPress;
 
+        protected internal virtual void OnNavigatedTo(NavigationEventArgs e)
+        {
+        }
+
         protected internal virtual void OnNavigatedFrom(NavigationEventArgs e)
         {
         }
@@ -97,6 +101,7 @@ namespace Microsoft.Phone.Controls
             XElement xaml = XElement.Load(Application.GetResourceStream(source).Stream);
             string pageClass = (string)xaml.Attribute(XamlLoader.X + "Class");
             Content = Activator.CreateInstance(Application.Current.GetType().Assembly.GetType(pageClass));
+            ((PhoneApplicationPage)Content).OnNavigatedTo(new NavigationEventArgs(Content, source));
             if (Navigated != null)
                 Navigated(this, new NavigationEventArgs(Content, source));
             return true;
