@@ -92,10 +92,9 @@ namespace Solitarie
                 return null;
         }
         /// <summary>
-        /// Despite its name this turns over the last card in the list, the one drawn on top, and
-        /// only when it is face-down.
+        /// Turns over the last card in the list, the one drawn on top, only when it is face-down.
         /// </summary>
-        internal void FlipBottomCardUp()
+        internal void FlipTopCardUp()
         {
             if (_cards.Count > 0 && !_cards[TopCardIndex].FaceUp)
             {

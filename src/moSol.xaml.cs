@@ -169,7 +169,7 @@ namespace Solitarie
             // A column left with a face-down top card turns it up; undo turns it down again.
             Card turned = from is CardColumn ? ((CardColumn)from).PeekTopCard() : null;
             if (turned != null && !turned.FaceUp)
-                ((CardColumn)from).FlipBottomCardUp();
+                ((CardColumn)from).FlipTopCardUp();
             else
                 turned = null;
 
