@@ -9,7 +9,7 @@ namespace Solitarie
     public partial class Card : UserControl
     {
         private CardValue _value;
-        private CardSuit _Suit;
+        private CardSuit _suit;
         /// <summary>
         /// Cards start face up and draggable until a container says otherwise.
         /// </summary>
@@ -18,7 +18,7 @@ namespace Solitarie
         private ICardContainer _previousContainer = null;
 
         public CardValue CardValue { get { return _value; } }
-        public CardSuit CardSuit { get { return _Suit; } }
+        public CardSuit CardSuit { get { return _suit; } }
         public bool Moveable { get { return _dragEnabled; } set { _dragEnabled = value; } }
         public ICardContainer FromContainer { get { return _previousContainer; } set { _previousContainer = value; } }
 
@@ -27,7 +27,7 @@ namespace Solitarie
         {
             InitializeComponent();
             _value = value;
-            _Suit = suit;
+            _suit = suit;
 
             // The clip tracks the layout size so content is cut to the card bounds at any size.
             LayoutRoot.SizeChanged += LayoutRoot_SizeChanged;
@@ -38,7 +38,7 @@ namespace Solitarie
         void LayoutRoot_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             RectangleGeometry rect = new RectangleGeometry();
-                rect.Rect = new Rect(0, 0, LayoutRoot.ActualWidth, LayoutRoot.ActualHeight);
+            rect.Rect = new Rect(0, 0, LayoutRoot.ActualWidth, LayoutRoot.ActualHeight);
 
             LayoutRoot.Clip = rect;
         }
@@ -61,11 +61,10 @@ namespace Solitarie
             set {
                 // Redraws only on a real change, avoiding repeated image lookups.
                 if (value != _faceUp)
-				{
-					_faceUp = value;
+                {
+                    _faceUp = value;
                     ChangeCard();
                 }
-                _faceUp = value;
                 // A face-down card can never be dragged; turning it face up does not re-enable
                 // dragging.
                 if (value == false)
@@ -75,17 +74,17 @@ namespace Solitarie
             }
         }
 
-        public System.Windows.Media.Color SuitColor
+        public Color SuitColor
         {
             get
             {
-                if (_Suit == CardSuit.Clubs || _Suit == CardSuit.Spades)
+                if (_suit == CardSuit.Clubs || _suit == CardSuit.Spades)
                 {
-                    return System.Windows.Media.Colors.Black;
+                    return Colors.Black;
                 }
                 else
                 {
-                    return System.Windows.Media.Colors.Red;
+                    return Colors.Red;
                 }
             }
         }
@@ -122,7 +121,7 @@ namespace Solitarie
             // Any image lookup failure is ignored so the card still shows its value and suit.
             try
             {
-                string path = GetSuitString(_Suit);
+                string path = GetSuitString(_suit);
                 BitmapImage img = GameMemory.GetBmp(path);
 
                 if (_faceUp)
@@ -148,9 +147,9 @@ namespace Solitarie
             if (_faceUp)
             {
                 UpValue.ConvertValue(_value, SuitColor);
-                UpSuit.ConvertSuit(_Suit);
+                UpSuit.ConvertSuit(_suit);
                 DownValue.ConvertValue(_value, SuitColor);
-                DownSuit.ConvertSuit(_Suit);
+                DownSuit.ConvertSuit(_suit);
 
                 ImgBack.Visibility = Visibility.Collapsed;
                 UpValue.Visibility = Visibility.Visible;
@@ -179,7 +178,7 @@ namespace Solitarie
             set { _dragEnabled = value; }
         }
 
-        public System.Windows.FrameworkElement DraggableElement
+        public FrameworkElement DraggableElement
         {
             get { return this; }
         }
