@@ -25,7 +25,7 @@ namespace Solitarie
         /// Used as the fill only when the name is not a suit, i.e. for value glyphs set through
         /// ConvertValue.
         /// </summary>
-        public System.Windows.Media.Color FillColor { get; set; }
+        public Color FillColor { get; set; }
 
         /// <summary>
         /// Get and Sets the card's suit type
@@ -64,7 +64,7 @@ namespace Solitarie
                 //Create XML-ized .Net object based on the command
                 string surl = "/Solitarie;component/SolitarieRes/" + sv.SuitValueName + ".xaml";
                 Uri uri = new Uri(surl, UriKind.Relative);
-                System.Windows.Resources.StreamResourceInfo streaminfo = System.Windows.Application.GetResourceStream(uri);
+                System.Windows.Resources.StreamResourceInfo streaminfo = Application.GetResourceStream(uri);
 
                 // A missing resource yields null, in which case the control simply stays empty.
                 if (streaminfo != null)
@@ -77,10 +77,10 @@ namespace Solitarie
                         // The loaded file must have a Viewbox root holding a Path element named
                         // "Path", otherwise the exception is swallowed above.
                         System.Windows.Shapes.Path rpath = root.FindName("Path") as System.Windows.Shapes.Path;
-                        System.Windows.Media.Color c = sv.GetFillByName();
+                        Color c = sv.GetFillByName();
                         // Suit names get their fixed red or black colour; any other name falls
                         // through to FillColor.
-                        if(c != System.Windows.Media.Colors.Transparent)
+                        if(c != Colors.Transparent)
                             rpath.Fill = new SolidColorBrush(c);
                         else
                             rpath.Fill = new SolidColorBrush(sv.FillColor);
@@ -100,14 +100,14 @@ namespace Solitarie
         /// Returns Transparent for anything other than the four suit names, which callers use as
         /// the signal to apply FillColor instead.
         /// </summary>
-        public System.Windows.Media.Color GetFillByName()
+        public Color GetFillByName()
         {
             if(SuitValueName == "Clubs" || SuitValueName == "Spades")
-                return System.Windows.Media.Colors.Black;
+                return Colors.Black;
             else if(SuitValueName == "Hearts" || SuitValueName == "Diamonds")
-                return System.Windows.Media.Colors.Red;
+                return Colors.Red;
             else
-                return System.Windows.Media.Colors.Transparent;
+                return Colors.Transparent;
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace Solitarie
         /// </summary>
         /// <param name="value">card value</param>
         /// <param name="color">fill colour used for the value</param>
-        public void ConvertValue(CardValue value, System.Windows.Media.Color color)
+        public void ConvertValue(CardValue value, Color color)
         {
             // FillColor must be set before SuitValueName, because the change callback reads it to
             // colour the loaded glyph.
