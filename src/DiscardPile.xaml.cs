@@ -50,11 +50,11 @@ namespace Solitarie
             // Each card moves 0.2 up and left of the one below, so the first lands at 0 and a deep
             // stack gets a slight 3-D edge.
             double offset = .2;
-            int ZIndex = 1;
+            int zIndex = 1;
 
             foreach (Card c in _cards)
             {
-                Canvas.SetZIndex(c, ZIndex++);
+                Canvas.SetZIndex(c, zIndex++);
                 Canvas.SetTop(c, offset-=.2);
                 Canvas.SetLeft(c, offset);
                 // Disabled for all here, then re-enabled only for the top card below.

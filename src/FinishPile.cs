@@ -66,14 +66,13 @@ namespace Solitarie
         /// </summary>
         public List<Card> RetrieveCardAndDescendants(Card c)
         {
-      
-                Card card = _cards.Pop();
-            List<Card> Result = new List<Card>();
-            Result.Add(card);
+            Card card = _cards.Pop();
+            List<Card> result = new List<Card>();
+            result.Add(card);
             UpdateCardDisplay();
             if (GameStatus.Preferences.EnableVegasRules == true)
                 GameStatus.BankRoll -= 5;
-            return Result;
+            return result;
         }
         /// <summary>
         /// Add a card to the stack, update local view

@@ -61,12 +61,12 @@ namespace Solitarie
             var rb = sender as RadioButton;
             // The button's Content must be a string equal to a suit's Name for the lookup below to
             // match.
-            var Name = (rb.Content as String);
+            var name = (rb.Content as String);
             try
             {
                 // FirstOrDefault leaves SelectedCardSuit null when no suit's name matches the
                 // button's text.
-                DC.SelectedCardSuit = DC.CardSuits.Where(suit => suit.Name == Name).FirstOrDefault();
+                DC.SelectedCardSuit = DC.CardSuits.Where(suit => suit.Name == name).FirstOrDefault();
             }
             catch(Exception ex)
             {
@@ -104,9 +104,9 @@ namespace Solitarie
                     {
                         // Saves under the selected suit's name; if no suit was picked,
                         // SelectedCardSuit is null and the catch below skips the save.
-                        String Name = DC.SelectedCardSuit.Name;
-                        GameMemory.SaveBmp(Name, imgChosenPhotoStream);
-                        GameMemory.LoadBmp(Name);
+                        String name = DC.SelectedCardSuit.Name;
+                        GameMemory.SaveBmp(name, imgChosenPhotoStream);
+                        GameMemory.LoadBmp(name);
                     }
                 }
                 else if (e.TaskResult == TaskResult.Cancel)

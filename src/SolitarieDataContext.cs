@@ -26,7 +26,7 @@ namespace Solitarie
 
         #region Fields
         // Holds card suits in List<T> format
-        private List<CardSuitDetails> _CardSuits;
+        private List<CardSuitDetails> _cardSuits;
 
         // Holds the selected card suit from the user
         private CardSuitDetails _selectedCardSuit;
@@ -39,12 +39,12 @@ namespace Solitarie
         /// </summary>
         public List<CardSuitDetails> CardSuits
         {
-            get { return _CardSuits; }
+            get { return _cardSuits; }
             set
             {
                 // Raising PropertyChanged lets bound controls pick up a replaced list; changes
                 // made inside the same list do not raise it.
-                _CardSuits = value;
+                _cardSuits = value;
                 if (PropertyChanged != null)
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs("CardSuits"));

@@ -71,11 +71,11 @@ namespace Solitarie
             ClearAllCardsFromUI();
 
             double offset = .2;
-            int ZIndex = 1;
+            int zIndex = 1;
 
             foreach (Card c in _cards)
             {
-                Canvas.SetZIndex(c, ZIndex++);
+                Canvas.SetZIndex(c, zIndex++);
                 Canvas.SetTop(c, offset-=.2);
                 Canvas.SetLeft(c, offset);
                 LayoutRoot.Children.Add(c);
