@@ -212,7 +212,7 @@ namespace Solitarie
             }
             // Removes the same number of cards that were copied, always at topIndex, because later
             // cards shift down after each removal.
-            for (int i = TopCardIndex, j = topIndex; i >= j; i--)
+            for (int i = TopCardIndex; i >= topIndex; i--)
             {
                 _cards.RemoveAt(topIndex);
             }

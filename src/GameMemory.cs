@@ -46,11 +46,9 @@ namespace Solitarie
             // Every BitmapImage exists before loading, so GetBmp never misses a known key even if
             // the file is absent.
             BmpDictionary = new Dictionary<string, BitmapImage>();
-            BitmapImage tempImg;
             foreach (string type in types)
             {
-                tempImg = new BitmapImage();
-                BmpDictionary.Add(type, tempImg);
+                BmpDictionary.Add(type, new BitmapImage());
             }
 
             foreach (string type in types)
@@ -96,9 +94,9 @@ namespace Solitarie
             {
                 using (IsolatedStorageFile MyFile = IsolatedStorageFile.GetUserStoreForApplication())
                 {
-                    using (IsolatedStorageFileStream Stream = new IsolatedStorageFileStream(GetSuitBmpPath(sSuit), FileMode.Open, MyFile))
+                    using (IsolatedStorageFileStream bmpStream = new IsolatedStorageFileStream(GetSuitBmpPath(sSuit), FileMode.Open, MyFile))
                     {
-                        GetBmp(sSuit).SetSource(Stream);
+                        GetBmp(sSuit).SetSource(bmpStream);
                     }
                 }
 
@@ -124,8 +122,7 @@ namespace Solitarie
                     // save.
                     if (!MyFile.FileExists(sFile))
                     {
-                        IsolatedStorageFileStream FileStream = MyFile.CreateFile(sFile);
-                        FileStream.Close();
+                        MyFile.CreateFile(sFile).Close();
                     }
                     try
                     {

@@ -68,7 +68,7 @@ namespace Solitarie
                 // button's text.
                 DC.SelectedCardSuit = DC.CardSuits.Where(suit => suit.Name == name).FirstOrDefault();
             }
-            catch(Exception ex)
+            catch(Exception)
             {
             }
         }
@@ -86,11 +86,10 @@ namespace Solitarie
             {
                 foreach(KeyValuePair<string, Card> s in carddictionary)
                 {
-                    Card c = s.Value;
-                    c.ChangeCard();
+                    s.Value.ChangeCard();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -118,7 +117,7 @@ namespace Solitarie
                     MessageBox.Show("Error while choosing photo:\n" + e.Error.Message, "Fail", MessageBoxButton.OK);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             // Runs after every chooser result, including cancel, error and a swallowed exception,

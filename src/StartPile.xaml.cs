@@ -91,11 +91,9 @@ namespace Solitarie
         {
             if (_startCardClicked != null)
             {
-                // RetrieveTopCard already returns a copy, so this is a second one; it would throw
-                // on null, but only the top card of a non-empty pile has this handler.
-                Card holder = RetrieveTopCard().Clone();
-
-                _startCardClicked(this, new CardReturnEventArgs(holder));
+                // RetrieveTopCard returns a copy; only the top card of a non-empty pile has this
+                // handler, so there is always one.
+                _startCardClicked(this, new CardReturnEventArgs(RetrieveTopCard()));
 
                 if (_cards.Count > 0)
                     _cards[_cards.Count - 1].MouseLeftButtonDown += c_MouseLeftButtonDown;
