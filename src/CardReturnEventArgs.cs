@@ -7,15 +7,15 @@ namespace Solitarie
     /// </summary>
     public class CardReturnEventArgs : EventArgs
     {
-        Card _c;
+        Card _card;
 
         public CardReturnEventArgs(Card c)
         {
-            _c = c;
+            _card = c;
         }
         public Card CardReturned
         {
-            get { return _c; }
+            get { return _card; }
         }
     }
 }

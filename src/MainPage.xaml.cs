@@ -24,10 +24,9 @@ namespace Solitarie
                 Application.Current.Host.Settings.EnableFrameRateCounter = false;
             }
 
-            // Publisher and ad space ids of the ad service account
-            somaAdViewer.Pub = 0;
             // Pub and Adspace identify the ad service account and must be set before StartAds is
             // called.
+            somaAdViewer.Pub = 0;
             somaAdViewer.Adspace = 0;
             somaAdViewer.StartAds(); 
         }

@@ -93,7 +93,7 @@ namespace Solitarie
             internalList.Add(new CardSuitDetails()
             {
                 Name = "Clubs",
-              });
+            });
 
             internalList.Add(new CardSuitDetails()
             {
@@ -108,7 +108,7 @@ namespace Solitarie
             internalList.Add(new CardSuitDetails()
             {
                 Name = "Spades",
-             });
+            });
 
             // "FaceDown" is offered with the four suits and has no red or black colour in
             // SuitValue.GetFillByName.

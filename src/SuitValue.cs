@@ -15,7 +15,7 @@ namespace Solitarie
         #region Fields 
         // Control card suit value
         /// <summary>
-        /// Dependancy property for card suit
+        /// Dependency property for card suit
         /// </summary>
         public static readonly DependencyProperty SuitValueNameProperty = DependencyProperty.Register("SuitValueName", typeof(string), typeof(SuitValue), new PropertyMetadata("Ixdator", OnValueChanged));
         #endregion
