@@ -15,7 +15,6 @@ namespace Solitarie
         /// Created once and reused, so the Completed handler is attached only once.
         /// </summary>
         PhotoChooserTask photoChooserTask;
-        Stream imgChosenPhotoStream;
         Dictionary<string, Card> carddictionary;
         public moSol mainMoSol;
         private SolitarieDataContext DC
@@ -99,7 +98,7 @@ namespace Solitarie
             {
                 if (e.TaskResult == TaskResult.OK)
                 {
-                    using (imgChosenPhotoStream = e.ChosenPhoto)
+                    using (Stream imgChosenPhotoStream = e.ChosenPhoto)
                     {
                         // Saves under the selected suit's name; if no suit was picked,
                         // SelectedCardSuit is null and the catch below skips the save.
